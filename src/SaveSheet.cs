@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class SaveSheet
+{
+	[Serializable]
+	public class Thumbnail
+	{
+		[SerializeField]
+		public int day;
+
+		[SerializeField]
+		public int fame;
+
+		[SerializeField]
+		public int fameLevel;
+
+		[SerializeField]
+		public float money;
+
+		[SerializeField]
+		public float dayTime;
+
+		public Thumbnail()
+		{
+		}
+
+		public Thumbnail(int day, float money, float dayTime, int fame, int fameLevel)
+		{
+			this.day = day;
+			this.money = money;
+			this.dayTime = dayTime;
+			this.fame = fame;
+			this.fameLevel = fameLevel;
+		}
+	}
+
+	[SerializeField]
+	public Dictionary<string, Thumbnail> thumbnails = new Dictionary<string, Thumbnail>();
+
+	public Thumbnail this[string key]
+	{
+		get
+		{
+			SaveSheet.Thumbnail value = null;
+			if (this.thumbnails.TryGetValue(key, out value))
+			{
+				return value;
+			}
+			return null;
+		}
+	}
+}

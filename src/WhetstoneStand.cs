@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Behaves exactly as a WorkStand.
+/// </summary>
+public class WhetstoneStand : WorkStand {
+   
+}
