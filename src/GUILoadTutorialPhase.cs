@@ -6,8 +6,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using WIUtils;
-using DesktopVersionCreator.Triggers;
-using DesktopVersionCreator.DLC;
 
 /// <summary>
 /// Lists tutorial-phase saves from the current playthrough, newest phase first, and loads the

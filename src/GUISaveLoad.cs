@@ -7,7 +7,6 @@ using Game.XInput;
 using WIUtils;
 using System.IO;
 using System.Linq;
-using DesktopVersionCreator.DLC;
 
 /// <summary>
 /// Shared save and load window; the save mode adds a leading "new save" row with index -1.

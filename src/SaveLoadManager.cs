@@ -69,7 +69,7 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 		CheckSaveDirectoriesExist(savePath + additionalPath);
 		
 		string name = fileName;
-		if (Singleton<SandboxManager>.me.IsSandBox)
+		if (Singleton<SandboxManager>.Me.IsSandBox)
 		{
 			if (fileName.Length < sandboxSavePrefix.Length || fileName.Substring(0, sandboxSavePrefix.Length) != sandboxSavePrefix)
 			{
@@ -275,6 +275,8 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 		cs.toSave.Add(DailyQuestsManager.Me.SaveYourself());
 
 		cs.toSave.Add(DecorationManager.Me.SaveYourself());
+
+		cs.toSave.Add(StandsStartStateManager.Me.SaveYourself());
 		
 		foreach (var item in RecipesManager.Me.currentRecipes)
 		{

@@ -39,8 +39,8 @@ public class StandsManager : LanleTix.Singleton<StandsManager>  {
 	}
 	public float SimTickTime {
 		get {
-			// Elapsed time scaled twice, e.g. 0.02 s elapsed at accelerator 3 gives 0.06 raw, then
-			// ×3 from simTickTimeMod = 0.18 with multiplier 1.
+			// Elapsed time scaled by the accelerator through simTickTimeMod, e.g. 0.02 s elapsed at
+			// accelerator 3 gives 0.06 with multiplier 1.
 			return simTickTime * simTickTimeMod * simTickTimeMultipler;
 		}
 	}
@@ -146,9 +146,8 @@ public class StandsManager : LanleTix.Singleton<StandsManager>  {
 		// A tick fires once elapsed exceeds startSimTickTime; with 0 this is every frame.
 		if (Time.time - startTime > startSimTickTime && simTickTimeMod > 0f) {
 
-			// Already multiplied by the accelerator, and SimTickTime multiplies by it again
-			// through simTickTimeMod.
-			simTickTime = (Time.time - startTime) * _currentAccelerator;
+			// Unscaled; SimTickTime applies the accelerator through simTickTimeMod.
+			simTickTime = Time.time - startTime;
 
 			TimeManager.Me.UpdateDayTime(SimTickTime);
 

@@ -100,9 +100,8 @@ public class StandsStartStateManager : MonoBehaviour
         // self-update
         for (int i = 0; i < Stands.Count; i++)
         {
-            // Catches every stand that is either locked or never repaired: HP is zeroed and the
-            // stand is broken.
-            if (!Unlocked[i] || !RepairedAtLeastOnce[i])
+            // A locked stand has its HP zeroed and is broken.
+            if (!Unlocked[i])
             {
                 Stands[i].repairable.LockedByStandStartState = true;
                 Stands[i].repairable.destructibleBase.CurrentHP = 0;

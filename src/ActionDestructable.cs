@@ -1,0 +1,8 @@
+public class ActionDestructable : DestructibleBase
+{
+	public void SetBreak()
+	{
+		CurrentHP = 0f;
+		UpdateState();
+	}
+}

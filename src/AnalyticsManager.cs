@@ -1,0 +1,9 @@
+using LanleTix;
+
+public class AnalyticsManager : Singleton<AnalyticsManager>
+{
+	public ISaveable Save()
+	{
+		return new EmptySave();
+	}
+}

@@ -1,0 +1,5 @@
+public enum AssetBundleType
+{
+	CONTAINERS,
+	CHECKOUT
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ButtonSpriteSet
+{
+	public Sprite Selected;
+	public Sprite Deselected;
+}

@@ -1,0 +1,4 @@
+namespace Game.XInput
+{
+	public enum DPadKey { Up, Down, Left, Right }
+}

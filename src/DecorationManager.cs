@@ -1,0 +1,9 @@
+using LanleTix;
+
+public class DecorationManager : Singleton<DecorationManager>
+{
+	public ISaveable SaveYourself()
+	{
+		return new EmptySave();
+	}
+}

@@ -1,0 +1,9 @@
+using LanleTix;
+
+public class FireManager : Singleton<FireManager>
+{
+	public ISaveable SaveYourself()
+	{
+		return new EmptySave();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FrierHeater : MonoBehaviour
+{
+	public ISaveable SaveYourself()
+	{
+		return new EmptySave();
+	}
+}

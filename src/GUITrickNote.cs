@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GUITrickNote : MonoBehaviour
+{
+	public static ISaveable SaveYourselves()
+	{
+		return new EmptySave();
+	}
+}

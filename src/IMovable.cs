@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IMovable
+{
+	GameObject gameObject { get; }
+
+	MovableSave SaveYourself();
+}

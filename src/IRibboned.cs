@@ -1,0 +1,6 @@
+public interface IRibboned
+{
+	void RibbonOn();
+
+	void RibbonOff();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IndexedGameObject : MonoBehaviour
+{
+	public int Index { get; protected set; }
+}

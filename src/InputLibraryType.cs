@@ -1,0 +1,1 @@
+public enum InputLibraryType { KEYBOARD, JOYSTICK, BOTH }

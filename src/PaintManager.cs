@@ -1,0 +1,6 @@
+using LanleTix;
+
+public class PaintManager : Singleton<PaintManager>
+{
+	public ISaveable GetPaintManagerSave => new EmptySave();
+}

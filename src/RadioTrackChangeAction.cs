@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void RadioTrackChangeAction(RadioStation station, AudioClip clip);

@@ -1,0 +1,4 @@
+namespace RecipeDescriptions
+{
+    public enum TextColor { Normal = 0, Orange, Green, Grey }
+}

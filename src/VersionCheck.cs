@@ -1,0 +1,4 @@
+public static class VersionCheck
+{
+	public static string Version = "1.0.0";
+}
