@@ -37,7 +37,7 @@ public static class Program
 		switch (command)
 		{
 			case "help":
-				Console.WriteLine("frames N | click NAME | type NAME TEXT | press BUTTON | key KEYCODE | axis NAME VALUE | aim NAME|none | enter NAME | up | down | submit | show | quit");
+				Console.WriteLine("frames N | click NAME | type NAME TEXT|VALUE | press BUTTON | key KEYCODE | axis NAME VALUE | aim NAME|none | enter NAME | up | down | submit | show | quit");
 				return null;
 			case "frames":
 				int n;
@@ -49,10 +49,14 @@ public static class Program
 				return EngineHost.Click(target) ? null : arg + " is not an interactable button";
 			case "type":
 				string[] nameText = arg.Split(new[] { ' ' }, 2);
-				InputField field = Find(nameText[0]) ? Find(nameText[0]).GetComponent<InputField>() : null;
-				if (field == null) return "no active input field " + nameText[0];
-				field.text = "";
-				foreach (char c in nameText.Length > 1 ? nameText[1] : "")
+				target = Find(nameText[0]);
+				InputField field = target ? target.GetComponent<InputField>() : null;
+				float number;
+				if (target && target.GetComponent<Slider>() && float.TryParse(nameText.Length > 1 ? nameText[1] : "", out number))
+					target.GetComponent<Slider>().value = number;
+				else if (field == null) return "no active input field or slider " + nameText[0];
+				else field.text = "";
+				foreach (char c in field ? (nameText.Length > 1 ? nameText[1] : "") : "")
 					field.text += c;
 				return null;
 			case "press":
@@ -96,20 +100,21 @@ public static class Program
 
 	static GameObject Find(string name)
 	{
-		return EngineHost.AllObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		var active = KitchenScene.AllObjects.Where(o => o.activeInHierarchy).ToList();
+		return active.FirstOrDefault(o => o.name == name) ?? active.FirstOrDefault(o => o.GetComponent<Button>() != null && o.GetComponentsInChildren<Text>().Any(t => t.text == name));
 	}
 
 	static void Show()
 	{
-		foreach (GameObject o in EngineHost.AllObjects.Where(o => o.activeInHierarchy && o.GetComponent<RectTransform>() != null))
+		foreach (GameObject o in KitchenScene.AllObjects.Where(o => o.activeInHierarchy && o.GetComponent<RectTransform>() != null))
 		{
 			Text text = o.GetComponent<Text>();
 			Button button = o.GetComponent<Button>();
 			InputField input = o.GetComponent<InputField>();
 			if (button != null)
-				Console.WriteLine("  [" + o.name + "]" + (button.interactable ? "" : " (off)"));
-			else if (input != null)
-				Console.WriteLine("  <" + o.name + "> " + input.text);
+				Console.WriteLine("  [" + o.name + "] " + string.Join(" ", o.GetComponentsInChildren<Text>().Select(t => t.text)) + (button.interactable ? "" : " (off)"));
+			else if (input != null || o.GetComponent<Slider>() != null)
+				Console.WriteLine("  <" + o.name + "> " + (input != null ? input.text : o.GetComponent<Slider>().value.ToString()));
 			else if (text != null && !string.IsNullOrEmpty(text.text) && o.transform.parent.GetComponent<Button>() == null && o.transform.parent.GetComponent<InputField>() == null)
 				Console.WriteLine("  " + o.name + ": " + text.text.Replace("\n", " / "));
 		}
