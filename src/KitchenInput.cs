@@ -63,7 +63,7 @@ public class KitchenInput : Singleton<KitchenInput>
 		UpdateHover();
 
 		if (cancel && Stand.LockedStand != Player.Me)
-			Player.Me.Lock();
+			LockOn(Player.Me);
 
 		if (CurrentHovered == null)
 			return;
@@ -79,7 +79,7 @@ public class KitchenInput : Singleton<KitchenInput>
 				}
 				else if (!stand.IsLocked)
 				{
-					stand.Lock();
+					LockOn(stand);
 					stand.OnLeftClick();
 				}
 			}
@@ -92,6 +92,14 @@ public class KitchenInput : Singleton<KitchenInput>
 			CurrentHovered.OnScroll(true);
 		else if (JoyfulInput.GetButtonDown("ScrollDown", InputLibraryType.KEYBOARD))
 			CurrentHovered.OnScroll(false);
+	}
+
+	/// <summary>
+	/// The camera moves to the stand, which activates (and refuses clicks) once it is reached.
+	/// </summary>
+	static void LockOn(Stand stand)
+	{
+		stand.Lock(() => stand.ChangeActive(true, 0f));
 	}
 
 	/// <summary>

@@ -438,6 +438,7 @@ public class Radio : Clickable
                 {
                     rmain.ActualMode = mode;
                     rLoc.CurrentStationID = stationId;
+                    rLoc.currentStation = rLoc.stations[stationId];
                     // Volume is re-read from prefs only after turn-on has finished a frame later.
                     rmain.TurnOn(() =>
                     {

@@ -174,6 +174,7 @@ public class RadioOwnMusicMenager : MonoBehaviour
         radio.uAudio.Stop();
         mp3List.gameObject.SetActive(false);
         Working = false;
+        SongTime = 0;
     }
 
     private int GetLastOwnSelectedMusic()

@@ -17,7 +17,10 @@ public class Repairable : Clickable
 
 		if (NeverRepaired)
 		{
+			// Accepted when unlocked and paid for; later repairs then go through RepairMode, unpaid.
+			bool accepted = !LockedByStandStartState && PlayerStats.Me.Cash >= StandsStartStateManager.Me.GetCost(this);
 			StandsStartStateManager.Me.TryRepairWithFirstRepairCondition(this);
+			NeverRepaired = !accepted;
 			// An instant first repair sets the HP without reporting it.
 			destructibleBase.UpdateState();
 		}

@@ -191,9 +191,9 @@ public class StandsStartStateManager : MonoBehaviour
         int counter = 0;
         foreach (SSSDataCell cell in Stands)
         {
-            // Marks stands unlocked but not RepairedAtLeastOnce, so a later RefreshState breaks
-            // them again.
+            // Marks stands unlocked and repaired, so a later RefreshState keeps them working.
             Unlocked[counter] = true;
+            RepairedAtLeastOnce[counter] = true;
 
             if (cell.repairable != null)
             {
