@@ -29,7 +29,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Transform parent { get => par; set => SetParent(value); }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         internal void Attach(Transform p)
@@ -89,8 +88,6 @@ namespace UnityEngine
         internal bool awoken, started, live;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() => EngineHost.StopRoutines(this);
     }
 
     public class ScriptableObject : Object

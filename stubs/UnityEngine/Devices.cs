@@ -19,7 +19,6 @@ namespace UnityEngine
             }
         }
         public void Render() { }
-        public Ray ScreenPointToRay(Vector3 pos) => new Ray(transform.position, transform.forward);
         public Ray ViewportPointToRay(Vector3 pos) => new Ray(transform.position, transform.forward);
     }
 
@@ -30,7 +29,6 @@ namespace UnityEngine
         Material[] mats = new Material[0];
         public bool enabled { get; set; } = true;
         public Material material { get => mats.FirstOrDefault(); set => mats = new[] { value }; }
-        public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
         public Material[] sharedMaterials { get => materials; set => materials = value; }
     }

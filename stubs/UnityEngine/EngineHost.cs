@@ -65,7 +65,7 @@ namespace UnityEngine
 
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) RunFrame(); }
 
-        // Input for the next frame only (GetButtonDown/GetButton, GetKeyDown); an axis keeps its value until set again.
+        // Input for the next frame only (GetButtonDown, GetKeyDown); an axis keeps its value until set again.
         public static void PressButton(string name) => nextButtons.Add(name);
         public static void PressKey(KeyCode key) => nextKeys.Add(key);
         public static void SetAxis(string name, float value) => axes[name] = value;

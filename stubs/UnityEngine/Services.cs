@@ -19,7 +19,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message ?? "Null");
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + (message ?? "Null"));
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + (message ?? "Null"));
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
     }
@@ -71,7 +70,6 @@ namespace UnityEngine
         }
 
         static void Set(string key, object value) { Data[key] = value; Save(); }
-        public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
@@ -107,16 +105,13 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetButtonDown(string buttonName) => EngineHost.buttons.Contains(buttonName);
-        public static bool GetButton(string buttonName) => EngineHost.buttons.Contains(buttonName);
         public static float GetAxis(string axisName) => EngineHost.axes.TryGetValue(axisName, out var v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetKeyDown(KeyCode key) => EngineHost.keys.Contains(key);
     }
 
     // A subset of Unity's key codes, with Unity's values.
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12
+        None = 0, F4 = 285
     }
 }

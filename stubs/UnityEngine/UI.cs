@@ -141,7 +141,6 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour
     {
-        public float minWidth { get; set; } = -1f;
         public float minHeight { get; set; } = -1f;
     }
 }
