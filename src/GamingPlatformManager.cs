@@ -1,3 +1,4 @@
+// Stand-in for the gaming platform's achievement service, which cannot be had here.
 using System.Collections.Generic;
 using UnityEngine;
 
