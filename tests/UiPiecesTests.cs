@@ -104,7 +104,7 @@ public class UiPiecesTests : KitchenTest
 		var tip = Add<Text>("Tip");
 		var tooltip = Set(button.gameObject.AddComponent<TooltipTrigger>(), "tooltip", tip);
 		var sprites = new ButtonSpriteSet { Selected = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), default(Vector2)), Deselected = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), default(Vector2)) };
-		var colors = new ButtonColorSet { selectedColor = Color.black, normalColor = Color.clear };
+		var colors = new ButtonColorSet { selectedColor = new Color(0f, 0f, 0f), normalColor = new Color(0f, 0f, 0f, 0f) };
 		var choice = Add<ScreenGUIButtonOfDecorationChoice>("Decoration");
 		var lockText = Add<Text>("LockLevel");
 		var marks = new[] { new GameObject("Highlight"), new GameObject("Hammer"), new GameObject("Lock") };
@@ -127,10 +127,10 @@ public class UiPiecesTests : KitchenTest
 		Assert.False(marks[2].activeSelf || tooltip.enabled);
 		choice.SetSelected(true);
 		Assert.Same(sprites.Selected, button.image.sprite);
-		Assert.Equal(Color.black, label.color);
+		Assert.Equal(new Color(0f, 0f, 0f), label.color);
 		choice.SetSelected(false);
 		Assert.Same(sprites.Deselected, button.image.sprite);
-		Assert.Equal(Color.clear, label.color);
+		Assert.Equal(new Color(0f, 0f, 0f, 0f), label.color);
 
 		choice.SetHighlight(true);
 		choice.SetDecorationActive(false);
