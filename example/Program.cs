@@ -124,6 +124,13 @@ public static class Program
 		if (radio)
 			Console.WriteLine("radio: " + (radio.TurnedOn ? "on, " + radio.ActualMode : "off") + ", dial " + radio.pointer.rotation.eulerAngles.y.ToString("0.0") + " deg, volume " + radio.Volume.ToString("0.00"));
 		Console.WriteLine("camera at: " + (Stand.LockedStand ? Stand.LockedStand.name : "menu") + ", game " + (GameManager.DuringGame ? "running" : "not started") + (GameManager.Paused ? " (paused)" : ""));
+		if (GameManager.DuringGame)
+			foreach (WorkStand w in StandsManager.Me.workStands)
+			{
+				DestructibleBase d = w.GetComponent<DestructibleBase>();
+				if (d != null)
+					Console.WriteLine("stand " + w.name + ": HP " + d.CurrentHP + " of " + d.MaxHP + ", " + (StandsManager.Me.BrokenStands.Contains(w.gameObject) ? "broken" : "working"));
+			}
 		Console.WriteLine("cash: " + PlayerStats.Me.Cash + ", day " + PlayerStats.Me.DayNum + ", day time " + TimeManager.Me.dayTime.ToString("0.00"));
 	}
 }

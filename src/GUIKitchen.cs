@@ -22,6 +22,7 @@ public class GUIKitchen : Singleton<GUIKitchen>
 			if (!GameManager.Paused)
 			{
 				GameManager.Paused = true;
+				Time.timeScale = 0f;
 				pausePanel.SetActive(true);
 			}
 			else if (pausePanel.activeSelf)
@@ -34,6 +35,7 @@ public class GUIKitchen : Singleton<GUIKitchen>
 	public void Resume()
 	{
 		GameManager.Paused = false;
+		Time.timeScale = 1f;
 		pausePanel.SetActive(false);
 	}
 

@@ -67,7 +67,11 @@ public class GameManager : Singleton<GameManager>
 		DuringGame = true;
 		MainMenu.GameObject.SetActive(false);
 		FpsCamera.Me.SetCameraActive(true);
-		Stand.LockedStand = Player.Me;
+		// A stand reached in a game before this one is left the way Cancel leaves it.
+		if (Stand.LockedStand != null && Stand.LockedStand != Player.Me)
+			KitchenInput.LockOn(Player.Me);
+		else
+			Stand.LockedStand = Player.Me;
 		if (onStart != null)
 			onStart();
 	}

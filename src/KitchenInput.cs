@@ -97,7 +97,7 @@ public class KitchenInput : Singleton<KitchenInput>
 	/// <summary>
 	/// The camera moves to the stand, which activates (and refuses clicks) once it is reached.
 	/// </summary>
-	static void LockOn(Stand stand)
+	public static void LockOn(Stand stand)
 	{
 		stand.Lock(() => stand.ChangeActive(true, 0f));
 	}

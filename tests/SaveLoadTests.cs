@@ -129,6 +129,9 @@ public class SaveLoadTests : KitchenTest
 		Press("LeftClick", Find("LightSwitch"));
 		UnityEngine.Object.Destroy(knife.gameObject);
 		StandsStartStateManager.Me.UnlockAll();
+		var stove = Find("Stove");
+		Press("LeftClick", stove);
+		Frames(40);
 		OpenWindow("LoadGame");
 		Assert.Equal(new[] { "new", "old" }, Rows("SaveRows"));
 		Assert.All(Find("SaveRows").GetComponentsInChildren<RawImage>(), m => Assert.NotNull(m.texture));
@@ -144,6 +147,9 @@ public class SaveLoadTests : KitchenTest
 		Assert.Equal(1, Find<Switch>("LightSwitch").Mode);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Tool>(), t => t.assetId == 5 && t.transform.position == new Vector3(1, 2, 3));
 		Assert.True(Find<Repairable>("StoveRepair").LockedByStandStartState);
+		Frames(40);
+		Press("LeftClick", stove); // loading left the stand the camera was at
+		Assert.Same(stove.GetComponent<Stand>(), Stand.LockedStand);
 	}
 
 	[Fact]

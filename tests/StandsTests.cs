@@ -123,6 +123,10 @@ public class StandsTests : KitchenTest
 		StandsManager.Me.DecreaseTimeAcceleration();
 		Frames(10);
 		Assert.Equal(t + 3f, TimeManager.Me.dayTime, 3);
+		Press("Pause");
+		t = TimeManager.Me.dayTime;
+		Frames(10);
+		Assert.Equal(t, TimeManager.Me.dayTime);
 	}
 
 	[Fact]
