@@ -13,7 +13,7 @@ namespace DG.Tweening.Core
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InOutSine, OutQuad }
+    public enum Ease { InOutSine, OutQuad }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
     public abstract class Tween
@@ -90,12 +90,7 @@ namespace DG.Tweening
 
         static float Eval(Ease ease, float t)
         {
-            switch (ease)
-            {
-                case Ease.Linear: return t;
-                case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Mathf.PI * t) - 1f);
-                default: return -t * (t - 2f);
-            }
+            return ease == Ease.InOutSine ? -0.5f * ((float)Math.Cos(Mathf.PI * t) - 1f) : -t * (t - 2f);
         }
     }
 

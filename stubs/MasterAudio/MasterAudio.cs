@@ -10,10 +10,7 @@ namespace DarkTonic.MasterAudio
         public static void PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null) =>
             Debug.Log("MasterAudio: play " + sType);
 
-        public static bool PlaySound3DAtTransformAndForget(string sType, Transform sourceTrans, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
-        {
+        public static void PlaySound3DAtTransformAndForget(string sType, Transform sourceTrans, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null) =>
             Debug.Log("MasterAudio: play " + sType + " at " + (sourceTrans != null ? sourceTrans.name : "nowhere"));
-            return true;
-        }
     }
 }

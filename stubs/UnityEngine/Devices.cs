@@ -9,15 +9,8 @@ namespace UnityEngine
     {
         public float fieldOfView { get; set; } = 60f;
         public RenderTexture targetTexture { get; set; }
-        // The enabled camera tagged MainCamera, else the first enabled camera.
-        public static Camera main
-        {
-            get
-            {
-                var cams = EngineHost.Find(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).ToList();
-                return cams.FirstOrDefault(c => c.gameObject.tag == "MainCamera") ?? cams.FirstOrDefault();
-            }
-        }
+        // The enabled camera tagged MainCamera, else null.
+        public static Camera main => EngineHost.Find(typeof(Camera), false).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
         public void Render() { }
         public Ray ViewportPointToRay(Vector3 pos) => new Ray(transform.position, transform.forward);
     }
@@ -27,8 +20,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] mats = new Material[0];
-        public bool enabled { get; set; } = true;
-        public Material material { get => mats.FirstOrDefault(); set => mats = new[] { value }; }
         public Material[] materials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
         public Material[] sharedMaterials { get => materials; set => materials = value; }
     }
@@ -41,10 +32,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-        public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
+        public Material(Shader shader) { name = shader?.name ?? ""; }
     }
 
     public class Texture : Object
@@ -53,7 +41,7 @@ namespace UnityEngine
         public int height { get; set; }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3 }
 
     // Holds no pixels: every texture is blank.
     public sealed class Texture2D : Texture
@@ -90,14 +78,12 @@ namespace UnityEngine
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
         public static RenderTexture active { get; set; }
-        public void Release() { }
     }
 
     public sealed class Sprite : Object
     {
         Sprite() { }
-        public Texture2D texture { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture?.name ?? "" };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name ?? "" };
     }
 
     public sealed class AudioClip : Object
@@ -121,43 +107,31 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { if (clip != null) isPlaying = true; }
         public void Stop() { isPlaying = false; time = 0f; }
-        public void Pause() => isPlaying = false;
     }
 
-    public class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Collider : Component { }
 
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Impulse = 1 }
 
     public sealed class Rigidbody : Component
     {
         public float mass { get; set; } = 1f;
         public Vector3 velocity { get; set; }
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            if (mode == ForceMode.Impulse) velocity += force / mass;
-            else if (mode == ForceMode.VelocityChange) velocity += force;
-        }
+        // Only impulses are asked for.
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
     }
 
     public struct Ray
     {
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
+        public Ray(Vector3 origin, Vector3 direction) { }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
-    // No geometry: a ray hits whatever the host aimed at (EngineHost.Aim), if it has an enabled Collider.
+    // No geometry: a ray hits whatever the host aimed at (EngineHost.Aim), if it has a Collider.
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -5)
@@ -165,8 +139,8 @@ namespace UnityEngine
             hitInfo = default(RaycastHit);
             GameObject g = EngineHost.aimed;
             var c = g != null && g.activeInHierarchy ? g.GetComponent<Collider>() : null;
-            if (c == null || !c.enabled) return false;
-            hitInfo = new RaycastHit { collider = c, point = g.transform.position, distance = Vector3.Distance(ray.origin, g.transform.position) };
+            if (c == null) return false;
+            hitInfo = new RaycastHit { collider = c };
             return true;
         }
     }

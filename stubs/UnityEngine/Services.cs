@@ -55,17 +55,17 @@ namespace UnityEngine
                     foreach (var p in File.ReadAllLines(path).Select(l => l.Split(' ')).Where(p => p.Length == 3))
                     {
                         string v = Uri.UnescapeDataString(p[2]);
-                        data[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v, Inv) : p[0] == "f" ? float.Parse(v, Inv) : (object)v;
+                        data[Uri.UnescapeDataString(p[1])] = p[0] == "f" ? float.Parse(v, Inv) : (object)v;
                     }
                 return data;
             }
         }
 
-        public static void Save()
+        static void Save()
         {
             var d = Data;
             Directory.CreateDirectory(Path.GetDirectoryName(loadedFrom));
-            File.WriteAllLines(loadedFrom, d.Select(kv => (kv.Value is int ? "i " : kv.Value is float ? "f " : "s ") + Uri.EscapeDataString(kv.Key) + " "
+            File.WriteAllLines(loadedFrom, d.Select(kv => (kv.Value is float ? "f " : "s ") + Uri.EscapeDataString(kv.Key) + " "
                 + Uri.EscapeDataString(kv.Value is float f ? f.ToString("R", Inv) : Convert.ToString(kv.Value, Inv))));
         }
 
@@ -84,7 +84,6 @@ namespace UnityEngine
         internal TextAsset(byte[] bytes) { this.bytes = bytes; }
         public byte[] bytes { get; }
         public string text { get { using (var r = new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true)) return r.ReadToEnd(); } }
-        public override string ToString() => text;
     }
 
     // Reads Resources/<path>.<ext> beside the program; only text assets can be had.
@@ -93,7 +92,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             if (!typeof(T).IsAssignableFrom(typeof(TextAsset))) return null;
-            foreach (var ext in new[] { ".bytes", ".txt", ".json", ".csv", ".xml" })
+            foreach (var ext in new[] { ".bytes", ".txt" })
             {
                 string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", path + ext);
                 if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) } as T;

@@ -6,7 +6,7 @@ using uAudio.uAudio_backend;
 
 namespace uAudio.uAudio_backend
 {
-    public enum PlayBackState { Stopped, Playing, Paused }
+    public enum PlayBackState { Stopped, Playing }
 }
 
 namespace uAudio
