@@ -14,7 +14,6 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public enum Ease { InOutSine, OutQuad }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -102,9 +101,9 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
             DOTween.Add(new Tweener<Vector3>(() => target.position, x => target.position = x, endValue, duration, Vector3.LerpUnclamped), target);
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
             DOTween.Add(new Tweener<Quaternion>(() => target.rotation, x => target.rotation = x, Quaternion.Euler(endValue), duration, Quaternion.Slerp), target);
     }
 }

@@ -19,9 +19,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material[] mats = new Material[0];
-        public Material[] materials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
-        public Material[] sharedMaterials { get => materials; set => materials = value; }
+        public Material[] sharedMaterials { get; set; } = new Material[0];
     }
 
     public class Shader : Object
@@ -90,11 +88,10 @@ namespace UnityEngine
     {
         AudioClip() { }
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
     }
 
     // Keeps its clip, time, volume and playing state; there is no audio device.
