@@ -74,7 +74,7 @@ public class GUIButtonInMainMenu : MonoBehaviour, IPointerEnterHandler, IDeselec
     public void OnSelect(BaseEventData eventData)
     {
         MainMenu.Me.LastSelectedGameObject = eventData.selectedObject;
-        if (_tutorialLabel != null)
+        if (_tutorialLabel != null && JoyfulInput.Library != InputLibrary.KEYBOARD)
         {
             _tutorialLabel.Show();
         }

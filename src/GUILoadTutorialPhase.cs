@@ -54,8 +54,10 @@ public class GUILoadTutorialPhase : GUIGenericWindow
 		this.onLoad = onLoad;
 		ReloadElements();
 
-		// Throws when no row is active, that is when no phase save matches the current play count.
-		Select(spawnedElements.Where( x => x.gameObject.activeSelf ).First());
+		// No row is active when no phase save matches the current play count; nothing is selected then.
+		var first = spawnedElements.FirstOrDefault( x => x.gameObject.activeSelf );
+		if (first)
+			Select(first);
 
 		if (JoyfulInput.IsJoystickControl)
 		{
@@ -204,7 +206,7 @@ public class GUILoadTutorialPhase : GUIGenericWindow
 		if (JoyfulInput.IsJoystickControl)
 		{
 			// Puts pad focus back on the first row if it has left this window.
-			if (!SelectedObjectIsAChildOf<GUILoadTutorialPhase>()) {
+			if (spawnedElements.Count > 0 && !SelectedObjectIsAChildOf<GUILoadTutorialPhase>()) {
 				GUIKitchen.Me.eventSystem.SetSelectedGameObject(spawnedElements[0].gameObject);
 			}
 

@@ -38,7 +38,7 @@ public class GUINewSaveNameWindow : MonoBehaviour
 		// A name that is empty or starts with a dot cannot be confirmed.
 		bool findDot = (input.text.Length > 0 && input.text[0] == '.');
 		proceedButton.interactable = !((input.text.Length == 0) || findDot);
-		if (JoyfulInput.GetButtonDown("LeftClick", InputLibraryType.JOYSTICK))
+		if (proceedButton.interactable && JoyfulInput.GetButtonDown("LeftClick", InputLibraryType.JOYSTICK))
 		{
 			Proceed();
 		}

@@ -43,6 +43,7 @@ public class GUISaveLoad : MonoBehaviour
     [SerializeField] Scrollbar scroll;
 
     bool padControls;
+    int oversaveOpenedFrame = -1;
     SaveLoadTracker tracker;
 
     Action onClose;
@@ -237,6 +238,7 @@ public class GUISaveLoad : MonoBehaviour
                 else if (SaveLoadManager.Me.SaveExists(selectedFilename))
                 {
                     oversaveWindow.SetActive(true);
+                    oversaveOpenedFrame = Time.frameCount;
                 }
                 else
                 {
@@ -256,9 +258,8 @@ public class GUISaveLoad : MonoBehaviour
         if (FirstPlayTutorial.Active)
 		{
 			var tutorialSave = SaveLoadManager.Me.GetFirstSave(GUILoadTutorialPhase.tutorialSavePath,true);
-			// Screenshot path is the text before the first dot, so a dot earlier in the path
-			// breaks the match.
-			var tutorialScreenshot = tutorialSave.Split('.')[0] + ".jpg";
+			// The screenshot sits beside the save under the same name.
+			var tutorialScreenshot = Path.ChangeExtension(tutorialSave, ".jpg");
 
 			File.Copy(tutorialSave, SaveLoadManager.Me.SavePath + "\\" + selectedFilename + SaveLoadManager.Me.SaveFileExtension, true);
 			File.Copy(tutorialScreenshot, SaveLoadManager.Me.SavePath + "\\" + selectedFilename + ".jpg", true);
@@ -302,8 +303,9 @@ public class GUISaveLoad : MonoBehaviour
 
     void Update()
     {
-        // Pad confirm and delete need a selected row and the post-open delay to have passed.
-        if (JoyfulInput.IsJoystickControl && padControls && selectedIndex >= 0)
+        // Pad confirm and delete need a selected row, the post-open delay to have passed and no
+        // prompt open, as the prompts take the same buttons.
+        if (JoyfulInput.IsJoystickControl && padControls && selectedIndex >= 0 && !oversaveWindow.activeSelf && !deleteWindow.activeSelf)
         {
             if (JoyfulInput.GetButtonDown("LeftClick", InputLibraryType.JOYSTICK))
             {
@@ -321,7 +323,7 @@ public class GUISaveLoad : MonoBehaviour
         var cancel = JoyfulInput.GetButtonDown("RightClick", InputLibraryType.BOTH) ||
             JoyfulInput.GetButtonDown("Cancel", InputLibraryType.BOTH);
         // Open prompts take cancel and confirm first; cancel closes the window only when no prompt
-        // is open.
+        // is open. The overwrite prompt takes no confirm in the frame whose confirm opened it.
         if (newNameWindow.activeSelf)
         {
             if (cancel)
@@ -335,7 +337,7 @@ public class GUISaveLoad : MonoBehaviour
             {
                 this.CancelOverwrite();
             }
-            else if(submit)
+            else if(submit && Time.frameCount != oversaveOpenedFrame)
             {
                 this.Overwrite();
             }
@@ -364,11 +366,10 @@ public class GUISaveLoad : MonoBehaviour
 
     public void OnSaveNameChanged(InputField inputField)
     {
-        // Checks only the last character, so it catches typed characters but not pasted text
-        // containing them.
-        if (inputField.text.Length > 0 && notSupportedChars.Contains(inputField.text[inputField.text.Length - 1]))
+        // Drops every unsupported character, typed or pasted.
+        if (inputField.text.Any(c => notSupportedChars.Contains(c)))
         {
-            inputField.text = inputField.text.Substring(0, inputField.text.Length - 1);
+            inputField.text = new string(inputField.text.Where(c => !notSupportedChars.Contains(c)).ToArray());
         }
     }
 }

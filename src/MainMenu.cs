@@ -246,7 +246,7 @@ public class MainMenu: MonoBehaviour
         SetMovablesObjectActive(false);
         GUIKitchen.Me.eventSystem.SetSelectedGameObject(null);
         HideMain();
-        GUISaveLoad.Me.Show(true, ShowMain, null);
+        GUISaveLoad.Me.Show(true, () => { SetMovablesObjectActive(true); ShowMain(); }, () => SetMovablesObjectActive(false));
     }
 
     public void Credits()

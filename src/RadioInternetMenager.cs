@@ -89,8 +89,8 @@ public class RadioInternetMenager : MonoBehaviour
                 return;
             }
             StreamsPath[x] = xs[0];
-            // A line without a separator has no xs[1] and throws here.
-            StreamsNames[x] = xs[1];
+            // A line without a separator is named by its link.
+            StreamsNames[x] = xs.Length > 1 ? xs[1] : xs[0];
             x++;
         }
     }

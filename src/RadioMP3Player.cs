@@ -66,7 +66,7 @@ public class RadioMP3Player : MonoBehaviour
         isMoving = true;
 
         // Speed in units per second, e.g. a pivot of 30 over 0.5 s gives 60 per second, so the
-        // summed per-frame moves cover roughly one pivot.
+        // summed per-frame moves cover one pivot; the last frame moves only the time left.
         float step = (DirectionUP ? PivotBetweenSongNames : -PivotBetweenSongNames) * (1 / TimeBetweenSongChange);
         float PivotTime = 0;
 
@@ -80,7 +80,7 @@ public class RadioMP3Player : MonoBehaviour
 
             for (int i = 0; i < SongNameCells.Length; i++)
             {
-                SongNameCells[i].localPosition = new Vector2(SongNameCells[i].localPosition.x, SongNameCells[i].localPosition.y - (step));
+                SongNameCells[i].localPosition = new Vector2(SongNameCells[i].localPosition.x, SongNameCells[i].localPosition.y - (step * TimeBetweenSongChange));
             }
         }
         else
@@ -92,7 +92,7 @@ public class RadioMP3Player : MonoBehaviour
 
             for (int i = 0; i < SongNameCells.Length; i++)
             {
-                SongNameCells[i].localPosition = new Vector2(SongNameCells[i].localPosition.x, SongNameCells[i].localPosition.y + (step));
+                SongNameCells[i].localPosition = new Vector2(SongNameCells[i].localPosition.x, SongNameCells[i].localPosition.y - (step * TimeBetweenSongChange));
             }
         }
 
@@ -101,11 +101,12 @@ public class RadioMP3Player : MonoBehaviour
         SetSong(ActualSong);
         while (PivotTime < TimeBetweenSongChange)
         {
+            float delta = Mathf.Min(Time.deltaTime, TimeBetweenSongChange - PivotTime);
             for (int i = 0; i < SongNameCells.Length; i++)
             {
-                SongNameCells[i].localPosition = new Vector2(SongNameCells[i].localPosition.x, SongNameCells[i].localPosition.y + (step * Time.deltaTime));            
+                SongNameCells[i].localPosition = new Vector2(SongNameCells[i].localPosition.x, SongNameCells[i].localPosition.y + (step * delta));            
             }
-            AuxiliarySongNameCells.localPosition = new Vector2(AuxiliarySongNameCells.localPosition.x, AuxiliarySongNameCells.localPosition.y + (step * Time.deltaTime));
+            AuxiliarySongNameCells.localPosition = new Vector2(AuxiliarySongNameCells.localPosition.x, AuxiliarySongNameCells.localPosition.y + (step * delta));
             PivotTime += Time.deltaTime;
             yield return null;
         }

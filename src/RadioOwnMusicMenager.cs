@@ -33,6 +33,7 @@ public class RadioOwnMusicMenager : MonoBehaviour
         // A new folder makes the stored last-song index meaningless, so it falls back to 0.
         pathChangedLastTime = true;
         LoadAllMusic();
+        ActualSong = GetLastOwnSelectedMusic();
     }
 
     private void Awake()
@@ -179,7 +180,8 @@ public class RadioOwnMusicMenager : MonoBehaviour
 
     private int GetLastOwnSelectedMusic()
     {
-        if(pathChangedLastTime || !PlayerPrefs.HasKey("OwnMusicLastSelectedSong"))
+        // A stored index past the folder's songs (some removed since) also falls back to 0.
+        if(pathChangedLastTime || !PlayerPrefs.HasKey("OwnMusicLastSelectedSong") || PlayerPrefs.GetInt("OwnMusicLastSelectedSong") >= MusicPaths.Count)
         {
             return 0;
         }

@@ -76,8 +76,8 @@ public class RadioStation : MonoBehaviour
         // broadcasts.
         timeOnCurrentSong +=  Time.unscaledDeltaTime;
         // Tracks advance only in normal-stations mode; in other modes the time keeps growing past
-        // the song length.
-        if (timeOnCurrentSong > currentSong.length && radio.ActualMode == Radio.Mode.NormalStations)
+        // the song length. A station with no tracks has none to advance.
+        if (currentSong != null && timeOnCurrentSong > currentSong.length && radio.ActualMode == Radio.Mode.NormalStations)
         {
             PlayNextTrack();
         }

@@ -28,6 +28,8 @@ public class RenderDisplay : MonoBehaviour
             width = Screen.width;
             height = Screen.height;
 
+            // The old texture was made by SetUpTexture, so it is dropped with the camera's output.
+            Destroy(texture);
             SetUpTexture();
         }
     }

@@ -148,7 +148,7 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 		if (FirstPlayTutorial.Active)
 		{
 			string fileSelected = GetFirstSave(GUILoadTutorialPhase.tutorialSavePath, true);
-			string saveFilePicFileSelected = fileSelected.Split('.')[0] + ".jpg";
+			string saveFilePicFileSelected = Path.ChangeExtension(fileSelected, ".jpg");
 			File.Copy(fileSelected, SavePath + "\\quicksave" + SaveFileExtension, true);
 			File.Copy(saveFilePicFileSelected, SavePath + "\\quicksave.jpg", true);
 		}
@@ -376,10 +376,10 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 
 	public Texture2D LoadSavesPic(string filename)
 	{
-		Texture2D tex = new Texture2D(2, 2);
 		string pic_filePath = savePath + "\\" + filename + ".jpg";
 		if (File.Exists(pic_filePath))
 		{
+			Texture2D tex = new Texture2D(2, 2);
 			byte[] fileData = File.ReadAllBytes(pic_filePath);
 			tex.LoadImage(fileData);
 			return tex;
@@ -426,25 +426,31 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 			else
 				zip = ZipFile.Read(fullPath);
 
-			zip["JSON"].Extract(ms);
-			ms.Position = 0;
-
-			cs = JsonConvert.DeserializeObject<CookingSave>(sr.ReadToEnd(), settings);
-
-			foreach (ZipEntry item in zip)
+			try
 			{
-				if (item.FileName != "JSON")
+				zip["JSON"].Extract(ms);
+				ms.Position = 0;
+
+				cs = JsonConvert.DeserializeObject<CookingSave>(sr.ReadToEnd(), settings);
+
+				foreach (ZipEntry item in zip)
 				{
-					using (MemoryStream ms2 = new MemoryStream())
+					if (item.FileName != "JSON")
 					{
-						item.Extract(ms2);
-						ms2.Position = 0;
-						binaries.Add(int.Parse(item.FileName), ms2.ToArray());
+						using (MemoryStream ms2 = new MemoryStream())
+						{
+							item.Extract(ms2);
+							ms2.Position = 0;
+							binaries.Add(int.Parse(item.FileName), ms2.ToArray());
+						}
 					}
 				}
 			}
-
-			zip.Dispose();
+			finally
+			{
+				// A damaged archive still has its file closed.
+				zip.Dispose();
+			}
 		}
 
 		foreach (ISaveable saveable in cs.toSave)

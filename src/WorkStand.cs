@@ -139,7 +139,7 @@ public class WorkStand : Stand {
 
 	public SpawnPoint GetSpawnPoint(int id) {
 		foreach (SpawnPoint sp in spawnPoints) {
-			if (sp.id == id) return sp;
+			if (sp != null && sp.id == id) return sp;
 		}
 		return null;
 	}
@@ -170,13 +170,13 @@ public class WorkStand : Stand {
 	/// </summary>
 	public SpawnPoint GetFreeSpawnPoint() {
 		foreach (SpawnPoint sp in spawnPoints) {
-			if (sp.spawn == null) return sp;
+			if (sp != null && sp.spawn == null) return sp;
 		}
 		return null;
 	}
     public SpawnPoint GetNotFreeSpawnPoint() {
         foreach (SpawnPoint sp in spawnPoints) {
-            if (sp.spawn != null) return sp;
+            if (sp != null && sp.spawn != null) return sp;
         }
         return null;
     }

@@ -44,6 +44,10 @@ public class MainMenuTests : KitchenTest
 		}
 		finally { Console.SetOut(stdout); }
 		Assert.Contains("MasterAudio: play MenuClick", log.ToString());
+		Click("LoadMenu");
+		Assert.False(Active("MenuMovables"));
+		Click("CloseSaveLoad");
+		Assert.True(Active("MenuMovables"));
 
 		EventSystem.current.SetSelectedGameObject(null);
 		EngineHost.SetAxis("Vertical", -1f);

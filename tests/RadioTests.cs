@@ -91,7 +91,7 @@ public class RadioTests : KitchenTest
 	{
 		Assert.Equal(new[] { "http://127.0.0.1:8000/jazz;Jazz Kitchen", "http://127.0.0.1:8000/rock;Rock Kitchen" }, File.ReadAllLines(Dir + "RadioStreamsPaths.txt"));
 		File.WriteAllText(Home + "/live.pls", "http://127.0.0.1:9000/live\n");
-		File.WriteAllLines(Dir + "RadioStreamsPaths.txt", new[] { Home + "/live.pls;Live", "http://127.0.0.1:9000/b;Bee" });
+		File.WriteAllLines(Dir + "RadioStreamsPaths.txt", new[] { Home + "/live.pls;Live", "http://127.0.0.1:9000/b;Bee", "http://127.0.0.1:9000/c" });
 		Restart();
 		StartEmptyGame();
 		var streamer = Find<uAudio.uAudioStreamer>("Streamer");
@@ -104,12 +104,14 @@ public class RadioTests : KitchenTest
 		Press("AltClick", Go);
 		Assert.Equal("Bee", Shown("Line1"));
 		Press("AltClick", Go);
+		Assert.Equal("http://127.0.0.1:9000/c", Shown("Line1"));
+		Press("AltClick", Go);
 		Assert.Equal("Live", Shown("Line1"));
 
 		var internet = Go.GetComponent<RadioInternetMenager>();
 		internet.StreamsNames[1] = "Wasp";
 		internet.SaveStreamsToFile();
-		Assert.Equal(new[] { Home + "/live.pls;Live", "http://127.0.0.1:9000/b;Wasp" }, File.ReadAllLines(Dir + "RadioStreamsPaths.txt"));
+		Assert.Equal(new[] { Home + "/live.pls;Live", "http://127.0.0.1:9000/b;Wasp", "http://127.0.0.1:9000/c;http://127.0.0.1:9000/c" }, File.ReadAllLines(Dir + "RadioStreamsPaths.txt"));
 		Press("LeftClick", Go);
 		Assert.Equal(uAudio.uAudio_backend.PlayBackState.Stopped, streamer.PlaybackState);
 
@@ -145,8 +147,11 @@ public class RadioTests : KitchenTest
 		Assert.False(Find("NowPlaying").activeSelf);
 		Assert.True(Find("Mp3List").activeSelf);
 		Assert.EndsWith("a.mp3", Find<Text>("Song2").text);
+		Frames(50);
+		Press("RightClick", Go);
+		Press("LeftClick", Go);
 
-		// 96 frames last 2.51 s, so the next song starts after 1.51 s.
+		// 96 frames last 2.51 s, so the next song starts after 1.51 s, timed from the restart.
 		Frames(70);
 		Assert.Equal("a.mp3", speaker.clip.name);
 		Frames(6);
@@ -157,6 +162,13 @@ public class RadioTests : KitchenTest
 		Assert.Equal("a.mp3", speaker.clip.name);
 		Press("ScrollDown", Go);
 		Assert.Equal("b.mp3", speaker.clip.name);
+		// A folder with fewer songs starts again from its first.
+		string one = Directory.CreateDirectory(Home + "/one").FullName;
+		Mp3(one + "/c.mp3", 96);
+		Go.GetComponent<RadioOwnMusicMenager>().ChangeFolder(one);
+		Press("RightClick", Go);
+		Press("LeftClick", Go);
+		Assert.Equal("c.mp3", speaker.clip.name);
 		Press("LeftClick", Find("Stove"));
 		Assert.False(Find("Mp3List").activeSelf);
 	}

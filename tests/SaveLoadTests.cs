@@ -105,6 +105,19 @@ public class SaveLoadTests : KitchenTest
 		Click("OverwriteSave");
 		Assert.False(Find("OverwritePrompt").activeSelf);
 		Assert.Equal(7f, SavedCash("a"));
+
+		// With a pad the confirm that opens the prompt does not also answer it.
+		PlayerStats.Me.Cash = 8f;
+		Click("Resume");
+		Press("JoyPause");
+		Click("SaveGame");
+		Frames(25);
+		Click("a");
+		Press("JoyLeftClick");
+		Assert.True(Find("OverwritePrompt").activeSelf);
+		Assert.Equal(7f, SavedCash("a"));
+		Press("JoyLeftClick");
+		Assert.Equal(8f, SavedCash("a"));
 	}
 
 	[Fact]
@@ -185,6 +198,17 @@ public class SaveLoadTests : KitchenTest
 		Click("ApplyDelete");
 		Assert.False(File.Exists(In("a.cssave")));
 		Assert.Equal(new[] { "New save", "b" }, Rows("SaveRows"));
+
+		// A pad confirm of the delete prompt in the load window deletes without loading.
+		PlayerStats.Me.Cash = 3f;
+		Press("JoyCancel");
+		Click("LoadGame");
+		Frames(25);
+		Click("b");
+		Press("JoyAltClick");
+		Press("JoyLeftClick");
+		Assert.False(File.Exists(In("b.cssave")));
+		Assert.Equal(3f, PlayerStats.Me.Cash);
 	}
 
 	[Fact]
@@ -239,6 +263,14 @@ public class SaveLoadTests : KitchenTest
 		Click("LoadPhase");
 		Assert.Equal(21f, PlayerStats.Me.Cash);
 		Assert.False(Find("TutorialPhaseWindow").activeSelf);
+
+		// With no phase save of this play count the window opens empty.
+		FirstPlayTutorial.Me.CurrentPlayCount = 3;
+		Press("JoyPause");
+		Click("TutorialPhases");
+		Assert.True(Find("TutorialPhaseWindow").activeSelf);
+		Assert.Empty(Rows("PhaseRows"));
+		Assert.False(Find<Button>("LoadPhase").interactable);
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         internal static double time, unscaledTime;
         internal static float delta, unscaledDelta;
-        static int frame;
+        internal static int frame;
         static bool endOfFrame;
         internal static HashSet<string> buttons = new HashSet<string>(), nextButtons = new HashSet<string>();
         internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), nextKeys = new HashSet<KeyCode>();

@@ -14,6 +14,7 @@ namespace UnityEngine
         public static float deltaTime => EngineHost.delta;
         public static float unscaledDeltaTime => EngineHost.unscaledDelta;
         public static float timeScale { get; set; } = 1f;
+        public static int frameCount => EngineHost.frame;
     }
 
     public static class Debug
