@@ -28,7 +28,7 @@ public class RenderDisplay : MonoBehaviour
             width = Screen.width;
             height = Screen.height;
 
-            // The old texture was made by SetUpTexture, so it is dropped with the camera's output.
+            // The texture made for the old size is destroyed before a new one replaces it.
             Destroy(texture);
             SetUpTexture();
         }
