@@ -165,7 +165,7 @@ public class GUILoadTutorialPhase : GUIGenericWindow
 		var newEl = this.spawnedElements.FirstOrDefault(x => !x.gameObject.activeSelf);
 		if (!newEl)
 		{
-			newEl = Instantiate(this.elementTemplate, this.content) as GUILoadTutorialElement;
+			newEl = Instantiate(this.elementTemplate, this.content);
 			this.spawnedElements.Add(newEl);
 		}
 		return newEl;

@@ -20,9 +20,8 @@ public class SwitchSave : ISaveable
 	public virtual void AfterLoad()
 	{
 		Tool nonZeroTool = ToolsManager.Me.GetNonZeroTool(switchId);
-		if (nonZeroTool != null && nonZeroTool is Switch)
+		if (nonZeroTool != null && nonZeroTool is Switch @switch)
 		{
-			Switch @switch = nonZeroTool as Switch;
 			@switch.Mode = mode;
 			@switch.transform.localRotation = localRotation;
 			AfterLoadSwitch(@switch);

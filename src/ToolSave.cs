@@ -9,10 +9,6 @@ public class ToolSave : MovableSave
 		{
 			Debug.LogError("LOAD: Missing Tool " + movableId + " " + assetId);
 		}
-		if (tool is IMovable)
-		{
-			return tool as IMovable;
-		}
-		return null;
+		return tool;
 	}
 }

@@ -155,8 +155,8 @@ public class WorkStand : Stand {
         foreach (SpawnPoint sp in spawnPoints) {
             if (sp != null) {
                 if (sp.spawn != null) {
-                    if (sp.spawn is Container) {
-                        sps.AddRange(((Container)sp.spawn).spawnPoints);
+                    if (sp.spawn is Container container) {
+                        sps.AddRange(container.spawnPoints);
                     }
                 }
             }

@@ -84,9 +84,9 @@ namespace RecipeDescriptions
             int currentWord = 0;
             string finalText = Localization.Get(LocId);
 
-            // Colour value 0 means no tag; an empty localized string gets no tag either, so no
+            // The Normal colour means no tag; an empty localized string gets no tag either, so no
             // empty color pair is emitted.
-            if ((int)ColorType != 0 && finalText.Length > 0)
+            if (ColorType != TextColor.Normal && finalText.Length > 0)
             {
                 text.Append("<color=#" + RecipeDescription.Colors[ColorType] + ">");
             }
@@ -124,7 +124,7 @@ namespace RecipeDescriptions
             }
 
             text.Append(finalText);
-            if ((int)ColorType != 0 && finalText.Length > 0)
+            if (ColorType != TextColor.Normal && finalText.Length > 0)
             {
                 text.Append("</color>");
             }
@@ -132,12 +132,12 @@ namespace RecipeDescriptions
             // SuffixesColors must be at least as long as Suffixes.
             for(int i = 0; i < Suffixes.Length; i++)
             {
-                if((int)SuffixesColors[i] != 0)
+                if(SuffixesColors[i] != TextColor.Normal)
                 {
                     text.Append("<color=#" + RecipeDescription.Colors[SuffixesColors[i]] + ">");
                 }
                 text.Append(Suffixes[i]);
-                if ((int)SuffixesColors[i] != 0)
+                if (SuffixesColors[i] != TextColor.Normal)
                 {
                     text.Append("</color>");
                 }
