@@ -143,7 +143,7 @@ public class GUISaveLoad : MonoBehaviour
         displayedSaves = displayedSaves.OrderByDescending(x => x.date).ToList();
         for (int i = 0; i < displayedSaves.Count; i++)
         {
-            var element = InstantiateElement(displayedSaves[i].name, displayedSaves[i].date, displayedSaves[i].miniature, i);
+            InstantiateElement(displayedSaves[i].name, displayedSaves[i].date, displayedSaves[i].miniature, i);
         }
     }
 

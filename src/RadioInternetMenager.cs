@@ -53,7 +53,6 @@ public class RadioInternetMenager : MonoBehaviour
     {
         string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + @"\DorvoNor\CookingSim\RadioStreamsPaths.txt";
         string dirPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + @"\DorvoNor\CookingSim";
-        string[] lines = new string[0];
 
         // Jezalei katalogu nie ma to go tworzymy
         if(!Directory.Exists(dirPath))
@@ -73,7 +72,7 @@ public class RadioInternetMenager : MonoBehaviour
             }
         }
 
-        lines = File.ReadAllLines(path);
+        string[] lines = File.ReadAllLines(path);
         StreamsPath = new string[lines.Length];
         StreamsNames = new string[lines.Length];
         int x = 0;

@@ -163,8 +163,7 @@ public class RadioMP3Player : MonoBehaviour
         {
             // Keeps only the part after the last backslash, so a full path becomes its bare file
             // name.
-            string Name = Names[i].Split('\\')[Names[i].Split('\\').Length - 1];
-            SongNames[i] = Name;
+            SongNames[i] = Names[i].Split('\\')[Names[i].Split('\\').Length - 1];
         }
     }
 }

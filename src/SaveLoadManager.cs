@@ -296,7 +296,7 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 		var hmDigest = new HMACMD5(Constants.Me.saveSalt);
 		cs.md5 = hmDigest.ComputeHash(bytes);
 
-		return jsonText = JsonConvert.SerializeObject(cs, Formatting.Indented, settings);
+		return JsonConvert.SerializeObject(cs, Formatting.Indented, settings);
 	}
 
 	public void SaveSheet()
@@ -394,7 +394,6 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 
 	public CookingSave Load(string fileName, bool fromResources, bool ignoreMD5 = false)
 	{
-		CookingSave ret = null;
 		if (fromResources)
 		{
 			TextAsset textAsset = Resources.Load<TextAsset>(fileName);
@@ -407,7 +406,7 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 				return LoadZip(savePath + "\\" + fileName + saveFileExtension);
 			}
 		}
-		return ret;
+		return null;
 	}
 
 	public CookingSave LoadZip(string fullPath, Stream stream = null)

@@ -299,8 +299,7 @@ public class StandsManager : LanleTix.Singleton<StandsManager>  {
 
 	public Stand CreateTemporaryStand() {
 		GameObject standGO = new GameObject();
-		Stand stand = standGO.AddComponent<Stand>();
-		return stand;
+		return standGO.AddComponent<Stand>();
 	}
 
     /// <summary>
