@@ -121,22 +121,22 @@ public class RadioMP3Player : MonoBehaviour
     /// </summary>
     public string GetSongNameFromActualPosition(int pivot = 0)
     {
-        int songeNumber = ActualSong + pivot;
-        while (songeNumber < 0) songeNumber += SongNames.Length;
+        int songNumber = ActualSong + pivot;
+        while (songNumber < 0) songNumber += SongNames.Length;
 
-        if (songeNumber >= SongNames.Length)  songeNumber %= SongNames.Length;
+        if (songNumber >= SongNames.Length)  songNumber %= SongNames.Length;
 
-        return SongNames[songeNumber];
+        return SongNames[songNumber];
     }
 
     public int GetNumberSongFromActualPosition(int pivot = 0)
     {
-        int songeNumber = ActualSong + pivot;
-        while (songeNumber < 0) songeNumber += SongNames.Length;
+        int songNumber = ActualSong + pivot;
+        while (songNumber < 0) songNumber += SongNames.Length;
 
-        if (songeNumber >= SongNames.Length) songeNumber %= SongNames.Length;
+        if (songNumber >= SongNames.Length) songNumber %= SongNames.Length;
 
-        return songeNumber;
+        return songNumber;
     }
 
     public void SetSong(int number)

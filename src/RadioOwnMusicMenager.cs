@@ -132,10 +132,10 @@ public class RadioOwnMusicMenager : MonoBehaviour
     /// </summary>
     private bool IsMusic(string file)
     {
-        var sth = file.Substring(file.Length - 3);
+        var fileEnding = file.Substring(file.Length - 3);
         foreach(string extension in AllowedMusicFileExtenstion)
         {
-            if (extension == sth)
+            if (extension == fileEnding)
             {
                 return true;
             }

@@ -179,20 +179,20 @@ public class StandsManager : LanleTix.Singleton<StandsManager>  {
 	/// the point, turned to its move-end rotation and registered there.
 	/// </summary>
 	public Container CreateContainer(int id, SpawnPoint sp, bool copy, bool pay, bool isCheckout = false) {
-		Container tmp = null;
+		Container container = null;
         try
         {
-            tmp = CreateContainer(id, sp.transform.position, Quaternion.identity, pay, isCheckout);
+            container = CreateContainer(id, sp.transform.position, Quaternion.identity, pay, isCheckout);
         } catch
         {
             Debug.LogError("Create Containter failed " + id);
         }
 
-		if (tmp != null) {
-			tmp.transform.rotation = tmp.GetMoveEndRotation(sp);
-			tmp.OnCreate(sp);
-			sp.RegisterMovable(tmp, copy, false);
-			return tmp;
+		if (container != null) {
+			container.transform.rotation = container.GetMoveEndRotation(sp);
+			container.OnCreate(sp);
+			sp.RegisterMovable(container, copy, false);
+			return container;
 		}
 		return null;
 	}
@@ -200,20 +200,20 @@ public class StandsManager : LanleTix.Singleton<StandsManager>  {
     public Container CreateContainer(int id, Vector3 position, Quaternion rotation, bool pay, bool isCheckout = false) {
         GameObject containerTemplate = GetContainerTemplate(id, isCheckout);
         if (containerTemplate != null) {
-            Container contTemp = containerTemplate.GetComponent<Container>();
-            if (contTemp != null) {
+            Container templateContainer = containerTemplate.GetComponent<Container>();
+            if (templateContainer != null) {
                 // With pay the cash must cover the template cost; otherwise no instance is created
                 // and null is returned.
-                if (!pay || (pay && PlayerStats.Me.Cash >= contTemp.Cost)) {
-                    Container tempCont = contTemp.GetInstance();
-                    tempCont.Init();
-                    tempCont.transform.position = position;
-                    tempCont.transform.rotation = rotation;
+                if (!pay || (pay && PlayerStats.Me.Cash >= templateContainer.Cost)) {
+                    Container newContainer = templateContainer.GetInstance();
+                    newContainer.Init();
+                    newContainer.transform.position = position;
+                    newContainer.transform.rotation = rotation;
 
                     if (pay) {
-                        PlayerStats.Me.ChangeCash(-tempCont.Cost, PlayerStats.CashType.CONTAINERS);
+                        PlayerStats.Me.ChangeCash(-newContainer.Cost, PlayerStats.CashType.CONTAINERS);
                     }
-                    return tempCont;
+                    return newContainer;
                 }
             }
         }

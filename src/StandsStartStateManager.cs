@@ -25,7 +25,7 @@ public class StandsStartStateManager : MonoBehaviour
     /// Lookup cache shared by GetCost and GetTime so repeated queries for one repairable skip the
     /// search.
     /// </summary>
-    private SSSDataCell sdc; //temp value for getting cost/time
+    private SSSDataCell cachedCell;
     #endregion
 
     #region Save
@@ -62,13 +62,13 @@ public class StandsStartStateManager : MonoBehaviour
 
     public ISaveable SaveYourself()
     {
-        StandsStartStateManagerSave temp = new StandsStartStateManagerSave();
+        StandsStartStateManagerSave save = new StandsStartStateManagerSave();
         // Copies are saved so later state changes don't alter the snapshot.
-        temp.Unlocked = new bool[Unlocked.Length];
-        temp.RepairedAtLeastOnce = new bool[RepairedAtLeastOnce.Length];
-        Array.Copy(Unlocked, temp.Unlocked, Unlocked.Length);
-        Array.Copy(RepairedAtLeastOnce, temp.RepairedAtLeastOnce, RepairedAtLeastOnce.Length);
-        return temp;
+        save.Unlocked = new bool[Unlocked.Length];
+        save.RepairedAtLeastOnce = new bool[RepairedAtLeastOnce.Length];
+        Array.Copy(Unlocked, save.Unlocked, Unlocked.Length);
+        Array.Copy(RepairedAtLeastOnce, save.RepairedAtLeastOnce, RepairedAtLeastOnce.Length);
+        return save;
     }
     #endregion
 
@@ -210,14 +210,14 @@ public class StandsStartStateManager : MonoBehaviour
 
     public int GetCost(Repairable repairable)
     {
-        if (sdc == null || sdc.repairable != repairable)
+        if (cachedCell == null || cachedCell.repairable != repairable)
         {
-            sdc = Stands.Find(x => x.repairable == repairable);
+            cachedCell = Stands.Find(x => x.repairable == repairable);
         }
 
-        if (sdc != null)
+        if (cachedCell != null)
         {
-            return sdc.FirstRepairCost;
+            return cachedCell.FirstRepairCost;
         }
 
         // 0 for a repairable not listed in Stands.
@@ -226,14 +226,14 @@ public class StandsStartStateManager : MonoBehaviour
 
     public int GetTime(Repairable repairable)
     {
-        if (sdc == null || sdc.repairable != repairable)
+        if (cachedCell == null || cachedCell.repairable != repairable)
         {
-            sdc = Stands.Find(x => x.repairable == repairable);
+            cachedCell = Stands.Find(x => x.repairable == repairable);
         }
 
-        if (sdc != null)
+        if (cachedCell != null)
         {
-            return sdc.RepairTimeInSeconds;
+            return cachedCell.RepairTimeInSeconds;
         }
 
         return 0;
