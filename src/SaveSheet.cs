@@ -44,8 +44,7 @@ public class SaveSheet
 	{
 		get
 		{
-			SaveSheet.Thumbnail value = null;
-			if (this.thumbnails.TryGetValue(key, out value))
+			if (this.thumbnails.TryGetValue(key, out Thumbnail value))
 			{
 				return value;
 			}

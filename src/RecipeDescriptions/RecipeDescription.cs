@@ -95,12 +95,11 @@ namespace RecipeDescriptions
             // beyond XValues stay as written.
             while(finalText.Contains("[x") && currentWord < XValues.Length)
             {
-                string parsedX = "";
                 // Each space-separated word of an XValue is a separate localization key, joined
                 // back with single spaces.
                 string[] xs = XValues[currentWord].Split();
 
-                parsedX = "<color=#" + RecipeDescription.Colors[XValuesColors[currentWord]] + ">";
+                string parsedX = "<color=#" + RecipeDescription.Colors[XValuesColors[currentWord]] + ">";
 
                 for(int i = 0; i < xs.Length; i++)
                 {
